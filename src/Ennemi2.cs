@@ -109,10 +109,6 @@ public class Ennemi2 : BaseEntity
             behaviour_story();
         }
 
-        // Runs after the mode-specific behaviour in both modes, so in story mode velocity and
-        // contact checks are applied twice per frame.
-        behaviour_arena();
-
         // Animation and collider flipping
 
         mAnim.transform.localScale = new Vector3(1 * flip,1,1);

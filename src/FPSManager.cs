@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Static frame-time display; Start must run before Update, and guiText must be set first or the
-/// label write fails.
+/// Static frame-time display; Start must run before Update. Start takes the scene's frame-time label.
 /// </summary>
 public class FPSManager 
 {	
@@ -15,7 +14,7 @@ public class FPSManager
 	private static UILabel guiText;
 	
 	public static void Start() {
-		guiText = null;
+		guiText = GameManager.Instance.labelFPS;
 		timeleft = updateInterval;
 	}
 	

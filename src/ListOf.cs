@@ -76,7 +76,7 @@ public class ListOf<T> where T : class
 
 	public T[] ToArray(){
 		T[] t = new T[_count];
-		Array.Copy(_array, t, _count);
+		if(_count > 0) Array.Copy(_array, t, _count);
 		return t;
 	}
 	
