@@ -32,13 +32,14 @@ public class Ennemi1 : BaseEntity {
 	}
 
 	public override void OnGoutteHit(Goutte goutte) {
+		// Ashes take no hit, so drops pass over them.
 		if (life > 0) {
 			life -= 0.25f;
 			if (life <= 0) {
 				Die();
 			}
+			goutte.ruisselle();
 		}
-		goutte.ruisselle();
 	}
 
 	public override void Die() {

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// A water drop. It flies and falls for a short life, hits the first enemy or switch it reaches
-/// once, and ends on a wall.
+/// A water drop. It flies and falls for a short life, hits the first enemy or switch it reaches,
+/// runs down from there, and ends on a wall.
 /// </summary>
 public class Goutte : BaseSpawnable {
-	const float GRAVITY = 4f;
-	const float LIFE = 0.5f;
+	const float GRAVITY = 2f;
+	const float LIFE = 0.6f;
 	const float HIT = 40f;
 
 	/// <summary>
@@ -51,8 +51,8 @@ public class Goutte : BaseSpawnable {
 		for (int i = 0; i < e.Count; i++) {
 			BaseEntity en = e[i];
 			if (en != null && Mathf.Abs(en.transform.localPosition.x - p.x) < HIT && Mathf.Abs(en.transform.localPosition.y - p.y) < HIT) {
+				// The enemy that takes the hit calls ruisselle, after which the drop hits nothing more.
 				en.OnGoutteHit(this);
-				spent = true;
 				return;
 			}
 		}

@@ -39,16 +39,16 @@ public static class Play
 	}
 
 	/// <summary>
-	/// The active objects under PanelGame that hold a T.
+	/// The objects under PanelGame that hold a T: the active ones, or all.
 	/// </summary>
-	public static List<T> All<T>() where T : Component
+	public static List<T> All<T>(bool all = false) where T : Component
 	{
 		List<T> l = new List<T>();
 		GameObject panel = GameObject.Find("PanelGame");
 		for (int i = 0; i < panel.transform.childCount; i++)
 		{
 			T t = panel.transform.GetChild(i).GetComponent<T>();
-			if (t != null && t.gameObject.activeSelf) l.Add(t);
+			if (t != null && (all || t.gameObject.activeSelf)) l.Add(t);
 		}
 		return l;
 	}
