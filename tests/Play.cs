@@ -121,7 +121,7 @@ public class Level
 	public GameManager Start(bool twoPlayer = false, bool arrows = false)
 	{
 		string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels");
-		File.WriteAllBytes(Path.Combine(dir, "level_8_01.bytes"), Bytes());
-		return Play.Start(8, 1, twoPlayer, arrows);
+		File.WriteAllBytes(Path.Combine(dir, "level_3_99.bytes"), Bytes());
+		return Play.Start(3, 99, twoPlayer, arrows);
 	}
 }
