@@ -82,8 +82,8 @@ public static class Host
 			for (int i = 0; panel != null && i < panel.transform.childCount; i++)
 			{
 				GameObject go = panel.transform.GetChild(i).gameObject;
-				if (go.name == "Wall" || go.GetComponent<Decor>() != null && go.GetComponent<UpDown>() == null) continue;
-				o.AppendLine("  " + go.name + (go.activeSelf ? " " : " (hidden) ") + go.transform.localPosition);
+				if (!go.activeSelf || go.name == "Wall" || go.GetComponent<Decor>() != null && go.GetComponent<UpDown>() == null) continue;
+				o.AppendLine("  " + go.name + " " + go.transform.localPosition);
 			}
 		}
 		else o.AppendLine("unknown command: " + w[0]);

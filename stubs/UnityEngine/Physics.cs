@@ -134,7 +134,7 @@ namespace UnityEngine
 							? new Vector3(v > 0 ? a.max.x : a.min.x, (Math.Max(a.min.y, b.min.y) + Math.Min(a.max.y, b.max.y)) / 2, a.center.z)
 							: new Vector3((Math.Max(a.min.x, b.min.x) + Math.Min(a.max.x, b.max.x)) / 2, v > 0 ? a.max.y : a.min.y, a.center.z);
 						Add(contacts, rb, s, s.gameObject, point, n, Math.Abs(v));
-						Add(contacts, s, rb, go, point, -n, Math.Abs(v));
+						Add(contacts, s, rb, go, point, n * -1, Math.Abs(v));
 					}
 					if (blocked) { if (axis == 0) rb.velocity.x = 0; else rb.velocity.y = 0; }
 				}
