@@ -93,10 +93,9 @@ public static class Scenes
 		return s.gameObject.AddComponent<UIButtonKeysExt>();
 	}
 
-	static UIAtlas Atlas(string name, params string[] sprites)
+	static UIAtlas Atlas(params string[] sprites)
 	{
 		UIAtlas a = new UIAtlas();
-		a.name = name;
 		a.texture = new Texture2D(512, 512);
 		a.spriteMaterial = new Material();
 		for (int i = 0; i < sprites.Length; i++)
@@ -109,12 +108,6 @@ public static class Scenes
 		return a;
 	}
 
-	static SkeletonDataAsset Data(string name)
-	{
-		SkeletonDataAsset d = new SkeletonDataAsset();
-		d.name = name;
-		return d;
-	}
 
 	public static void BuildPlay()
 	{
@@ -124,14 +117,14 @@ public static class Scenes
 		Transform ui = Obj("UI", null, Vector3.zero).transform;
 
 		SpineData sd = Obj("SpineData", null, Vector3.zero).AddComponent<SpineData>();
-		sd.dataFireman = Data("fireman");
-		sd.dataEnnemi1 = Data("ennemi1");
-		sd.dataEnnemi2 = Data("ennemi2");
-		sd.dataEnnemi3 = Data("ennemi3");
-		sd.dataEnnemi5 = Data("ennemi5");
-		sd.dataEnnemi6 = Data("ennemi6");
-		sd.dataProjectile = Data("projectile");
-		sd.dataPets = new SkeletonDataAsset[] { Data("pet1"), Data("pet2"), Data("pet3") };
+		sd.dataFireman = new SkeletonDataAsset();
+		sd.dataEnnemi1 = new SkeletonDataAsset();
+		sd.dataEnnemi2 = new SkeletonDataAsset();
+		sd.dataEnnemi3 = new SkeletonDataAsset();
+		sd.dataEnnemi5 = new SkeletonDataAsset();
+		sd.dataEnnemi6 = new SkeletonDataAsset();
+		sd.dataProjectile = new SkeletonDataAsset();
+		sd.dataPets = new SkeletonDataAsset[] { new SkeletonDataAsset(), new SkeletonDataAsset(), new SkeletonDataAsset() };
 
 		GameManager gm = Obj("GameManager", null, Vector3.zero).AddComponent<GameManager>();
 		gm.panelGame = panel;
@@ -148,9 +141,9 @@ public static class Scenes
 
 		List<string> tiles = new List<string>();
 		for (int i = 1; i <= 64; i++) tiles.Add("tile" + i);
-		gm.atlasCommon = Atlas("common", "comp", "coin", "tank", "Victim", "Exit1", "BorneOn", "SwitchOn", "SwitchOff", "Bubble");
-		gm.atlasWorlds = new UIAtlas[] { Atlas("world1", tiles.ToArray()), Atlas("world2", tiles.ToArray()), Atlas("world3", tiles.ToArray()) };
-		gm.AtlasFire = Atlas("fire", "Flamme01", "Flamme02", "Flamme03", "Flamme04", "Flamme05", "Flamme06", "Cendre01", "Cendre02", "Cendre03", "Cendre04", "Cendre05");
+		gm.atlasCommon = Atlas("comp", "coin", "tank", "Victim", "Exit1", "BorneOn", "SwitchOn", "SwitchOff", "Bubble");
+		gm.atlasWorlds = new UIAtlas[] { Atlas(tiles.ToArray()), Atlas(tiles.ToArray()), Atlas(tiles.ToArray()) };
+		gm.AtlasFire = Atlas("Flamme01", "Flamme02", "Flamme03", "Flamme04", "Flamme05", "Flamme06", "Cendre01", "Cendre02", "Cendre03", "Cendre04", "Cendre05");
 		gm.defaultMaterial = new PhysicMaterial();
 
 		gm.prefabDecor = Tile<Decor>("Decor");

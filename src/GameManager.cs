@@ -191,8 +191,6 @@ public class GameManager : MonoBehaviour {
 			pool.Add(o);
 		}
 		o.Deleted = false;
-		o.transform.parent = Instance.panelGame.transform;
-		o.transform.localScale = Vector3.one;
 		o.transform.localPosition = new Vector3(x, y, 0);
 		return o;
 	}

@@ -27,7 +27,6 @@ public class Goutte : BaseSpawnable {
 		if (GetComponent<BoxCollider>() == null) {
 			BoxCollider box = gameObject.AddComponent<BoxCollider>();
 			box.isTrigger = true;
-			box.size = new Vector3(8, 8, 8);
 		}
 		GetComponent<BoxCollider>().size = new Vector3(8 * scale, 8 * scale, 8);
 	}

@@ -7,7 +7,6 @@ using UnityEngine;
 public class Pickup : BaseSpawnable {
 	public bool isStatic;
 	public int value;
-	private UISprite sprite;
 
 	public void setPickup(float vx, float vy, int value, string spriteName) {
 		this.value = value;
@@ -16,7 +15,7 @@ public class Pickup : BaseSpawnable {
 			gameObject.AddComponent<Rigidbody>();
 			BoxCollider box = gameObject.AddComponent<BoxCollider>();
 			box.size = new Vector3(24, 24, 24);
-			sprite = this.New<UISprite>("sprite", transform, Vector3.zero);
+			UISprite sprite = this.New<UISprite>("sprite", transform, Vector3.zero);
 			sprite.transform.localScale = new Vector3(30, 30, 1);
 			sprite.atlas = GameManager.getAtlas(-1);
 			sprite.spriteName = spriteName;

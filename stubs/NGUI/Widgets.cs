@@ -34,7 +34,6 @@ public class UIAtlas
 		public Rect inner;
 	}
 
-	public string name;
 	public Texture texture;
 	public Material spriteMaterial;
 	public List<Sprite> spriteList = new List<Sprite>();

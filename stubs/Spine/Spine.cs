@@ -5,7 +5,6 @@ using UnityEngine;
 
 public class SkeletonDataAsset
 {
-	public string name;
 	public float scale = 1f;
 	/// <summary>Animation lengths in seconds; an animation not listed lasts 1 s.</summary>
 	public Dictionary<string, float> durations = new Dictionary<string, float>();
@@ -40,8 +39,7 @@ namespace Spine
 	public class AnimationState
 	{
 		private SkeletonDataAsset data;
-		private bool loop;
-		private Queue<KeyValuePair<Animation, bool>> queue = new Queue<KeyValuePair<Animation, bool>>();
+		private Queue<Animation> queue = new Queue<Animation>();
 		public Animation Animation;
 		public float Time;
 
@@ -59,7 +57,6 @@ namespace Spine
 		{
 			queue.Clear();
 			Animation = Make(name);
-			this.loop = loop;
 			Time = 0;
 		}
 
@@ -67,7 +64,7 @@ namespace Spine
 		public void AddAnimation(string name, bool loop)
 		{
 			if (Animation == null) SetAnimation(name, loop);
-			else queue.Enqueue(new KeyValuePair<Animation, bool>(Make(name), loop));
+			else queue.Enqueue(Make(name));
 		}
 
 		public void Update(float dt)
@@ -75,9 +72,7 @@ namespace Spine
 			Time += dt;
 			if (Animation != null && queue.Count > 0 && Time >= Animation.Duration)
 			{
-				KeyValuePair<Animation, bool> next = queue.Dequeue();
-				Animation = next.Key;
-				loop = next.Value;
+				Animation = queue.Dequeue();
 				Time = 0;
 			}
 		}

@@ -101,7 +101,6 @@ namespace UnityEngine
 			List<BoxCollider> boxes = Boxes();
 			List<BoxCollider> statics = boxes.FindAll(b => !b.isTrigger && !HasBody(b.transform));
 			Dictionary<(Component, Component), Collision> contacts = new Dictionary<(Component, Component), Collision>();
-			List<Collision[]> pairs = new List<Collision[]>();
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody rb = go.GetComponent<Rigidbody>();
@@ -133,8 +132,8 @@ namespace UnityEngine
 						Vector3 point = axis == 0
 							? new Vector3(v > 0 ? a.max.x : a.min.x, (Math.Max(a.min.y, b.min.y) + Math.Min(a.max.y, b.max.y)) / 2, a.center.z)
 							: new Vector3((Math.Max(a.min.x, b.min.x) + Math.Min(a.max.x, b.max.x)) / 2, v > 0 ? a.max.y : a.min.y, a.center.z);
-						Add(contacts, rb, s, s.gameObject, point, n, Math.Abs(v));
-						Add(contacts, s, rb, go, point, n * -1, Math.Abs(v));
+						Add(contacts, rb, s, point, n, Math.Abs(v));
+						Add(contacts, s, rb, point, n * -1, Math.Abs(v));
 					}
 					if (blocked) { if (axis == 0) rb.velocity.x = 0; else rb.velocity.y = 0; }
 				}
@@ -168,13 +167,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>The receiver's side of a contact: the normal points toward it.</summary>
-		static void Add(Dictionary<(Component, Component), Collision> d, Component receiver, Component other, GameObject otherGo, Vector3 point, Vector3 normal, float speed)
+		static void Add(Dictionary<(Component, Component), Collision> d, Component receiver, Component other, Vector3 point, Vector3 normal, float speed)
 		{
 			Collision c;
 			if (!d.TryGetValue((receiver, other), out c))
 			{
 				c = new Collision();
-				c.gameObject = otherGo;
+				c.gameObject = other.gameObject;
 				d[(receiver, other)] = c;
 			}
 			ContactPoint cp = new ContactPoint();
