@@ -54,6 +54,7 @@ public static class Host
 			Input.keys.Clear();
 			Input.touches.Clear();
 		}
+		else if (w[0] == "play") Start(int.Parse(w[1]), int.Parse(w[2]), VarsManager.Instance.twoPlayer, VarsManager.Instance.useArrows, false);
 		else if (w[0] == "click") GameObject.Find(w[1]).SendMessage("OnClick");
 		else if (w[0] == "key") UICamera.Notify(UICamera.selectedObject, "OnKey", Enum.Parse(typeof(KeyCode), w[1]));
 		else if (w[0] == "drag")

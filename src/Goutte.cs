@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A water drop. It flies and falls for a short life, hits the first enemy or switch it reaches,
+/// A water drop. It flies and falls for a short life, hits the first enemy or switch it reaches that takes it,
 /// runs down from there, and ends on a wall.
 /// </summary>
 public class Goutte : BaseSpawnable {
@@ -50,9 +50,10 @@ public class Goutte : BaseSpawnable {
 		for (int i = 0; i < e.Count; i++) {
 			BaseEntity en = e[i];
 			if (en != null && Mathf.Abs(en.transform.localPosition.x - p.x) < HIT && Mathf.Abs(en.transform.localPosition.y - p.y) < HIT) {
-				// The enemy that takes the hit calls ruisselle, after which the drop hits nothing more.
+				// The enemy that takes the hit calls ruisselle, after which the drop hits nothing more;
+				// one that doesn't, such as ashes, lets the scan go on.
 				en.OnGoutteHit(this);
-				return;
+				if (spent) return;
 			}
 		}
 		ListOf<BlocSwitch> s = GameManager.switches;

@@ -47,8 +47,11 @@ public class VarsManager {
 		return secrets.Contains(tag);
 	}
 
+	/// <summary>
+	/// Tag 0 is an untagged object, which is not remembered.
+	/// </summary>
 	public static void setSecret(int tag) {
-		secrets.Add(tag);
+		if (tag != 0) secrets.Add(tag);
 	}
 
 	public int getObjetShopStep(string name) {

@@ -116,6 +116,12 @@ public class LevelTests
 		Assert.Null(Play.Find<BubbleBlast>());
 		Assert.Null(Play.Find<Boss1>());
 
+		Level.Floor().R(7, 8, 9, Play.ALL).R(18, 8, 9, Play.ALL).Start();
+		Play.Hold(150, KeyCode.X);
+		Assert.Null(Play.Find<BubbleBlast>());
+		Level.Floor().R(19, 12, 9, Play.ALL).Start();
+		Assert.NotNull(Play.Find<Boss1>());
+
 		g = Level.Floor().R(19, 10, 9, Play.ALL | TAG, (short)503).Start();
 		Host.Frames(260);
 		Assert.Equal(2, g.life);

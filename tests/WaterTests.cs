@@ -124,6 +124,7 @@ public class WaterTests
 		Host.Frames(7 * 60);
 		Assert.Equal("walk", Anim(crawler));
 		Play.Hold(60, KeyCode.X);
+		Host.Frames(40);
 		Assert.Equal("walk-eteint", Anim(crawler));
 		Play.P1.transform.localPosition = crawler.transform.localPosition + new Vector3(0, 120, 0);
 		Host.Frames(90);
