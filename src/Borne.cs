@@ -1,19 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// A hydrant: Player1 near it makes it the checkpoint and gets refilled.
+/// A hydrant: a fireman near it makes it his checkpoint and gets refilled.
 /// </summary>
 public class Borne : MonoBehaviour {
 	public UISprite sprite;
 
 	public void Update() {
 		if (GameManager.Instance.Status != GameManager.RUNNING) return;
-		Pompier p = GameManager.Instance.Player1;
-		if (Mathf.Abs(transform.localPosition.x - p.transform.localPosition.x) < 50 && Mathf.Abs(transform.localPosition.y - p.transform.localPosition.y) < 50) {
-			if (p.setLastBorne(transform.localPosition)) {
-				sprite.spriteName = "BorneOn";
+		for (int i = 0; i < GameManager.pompiers.Count; i++) {
+			Pompier p = GameManager.pompiers[i];
+			if (p != null && Mathf.Abs(transform.localPosition.x - p.transform.localPosition.x) < 50 && Mathf.Abs(transform.localPosition.y - p.transform.localPosition.y) < 50) {
+				if (p.setLastBorne(transform.localPosition)) {
+					sprite.spriteName = "BorneOn";
+				}
+				p.refill();
 			}
-			p.refill();
 		}
 	}
 }

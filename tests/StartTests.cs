@@ -18,6 +18,15 @@ public class StartTests
 		Host.Run("60 RightArrow");
 		Host.Run("60");
 		Assert.Equal(Play.P1.transform.position.x + 0.45f, GameManager.mainCamera.transform.position.x, 1);
+
+		Level.Floor(5).R(2, 12, 9, Play.ALL).R(13, 3, 9, Play.ALL, (byte)1).Start(twoPlayer: true);
+		Host.Run("120 E");
+		Host.Run("50 D");
+		Assert.True(GameManager.pompiers[1].IsFullWater());
+		Host.Run("30 D");
+		Host.Run("25 LeftArrow");
+		Host.Run("70");
+		Assert.Equal(100, X(1));
 	}
 
 	[Fact]
