@@ -126,6 +126,7 @@ public static class Host
 			s += " | enemies " + left + " | out " + g.flameboyExtinguish + "/" + g.slimeExtinguish + "/" + g.bomberExtinguish + "/" + g.throwerExtinguish + "/" + g.spiderExtinguish
 				+ " | victims " + g.victims;
 			if (g.mTalky != null && g.mTalky.bubble.activeSelf) s += " | talky \"" + g.mTalky.label.text + "\"";
+			if (g.padInitX != -1) s += " | pad " + g.uiPad.GetComponent<UIAnchor>().relativeOffset + " on " + g.uiPadBackground.GetComponent<UIAnchor>().relativeOffset;
 		}
 		else if (s == "SceneMenus" && MenusManager.Instance != null)
 		{

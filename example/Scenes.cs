@@ -136,6 +136,8 @@ public static class Scenes
 		gm.uiJump.gameObject.AddComponent<UIAnchor>().relativeOffset = new Vector2(0.92f, 0.15f);
 		gm.uiPad = Widget<UISprite>("Pad", ui, Vector3.zero, 60, 60);
 		gm.uiPadBackground = Widget<UISprite>("PadBackground", ui, Vector3.zero, 120, 120);
+		gm.uiPad.gameObject.AddComponent<UIAnchor>();
+		gm.uiPadBackground.gameObject.AddComponent<UIAnchor>();
 		gm.waterBarre = Widget<UISprite>("WaterBar", ui, Vector3.zero, 200, 20);
 		gm.labelFPS = Widget<UILabel>("FPS", ui, Vector3.zero, 1, 1);
 

@@ -128,6 +128,11 @@ public class GameManager : MonoBehaviour {
 				activeEnnemies.Add(e);
 			}
 		}
+		// The pad is drawn where the finger is, while one is on it.
+		if (padInitX != -1) {
+			uiPadBackground.GetComponent<UIAnchor>().relativeOffset = new Vector2(padInitX, padInitY);
+			uiPad.GetComponent<UIAnchor>().relativeOffset = new Vector2(padX, padY);
+		}
 		FPSManager.Update();
 	}
 

@@ -40,8 +40,10 @@ public class StartTests
 
 		g = Level.Floor(8).Start();
 		Host.Run("1 touch:0.3,0.5");
-		Host.Run("30 touch:0.26,0.5");
+		Host.Run("30 touch:0.2,0.6");
 		Assert.Equal(-300, X(0), 0);
+		Vector2 pad = g.uiPad.GetComponent<UIAnchor>().relativeOffset, back = g.uiPadBackground.GetComponent<UIAnchor>().relativeOffset;
+		Assert.Equal(new float[] { 0.26f, 0.5f, 0.3f, 0.5f }, new float[] { pad.x, pad.y, back.x, back.y }, (a, b) => Mathf.Abs(a - b) < 0.001f);
 		Host.Run("1 touch:0.9,0.5");
 		Assert.True(Play.P1.GetComponent<Rigidbody>().velocity.y > 2);
 		Assert.Equal(0.912f, g.uiJump.GetComponent<UIAnchor>().relativeOffset.x, 3);
