@@ -10,7 +10,7 @@ public class Borne : MonoBehaviour {
 		if (GameManager.Instance.Status != GameManager.RUNNING) return;
 		for (int i = 0; i < GameManager.pompiers.Count; i++) {
 			Pompier p = GameManager.pompiers[i];
-			if (p != null && Mathf.Abs(transform.localPosition.x - p.transform.localPosition.x) < 50 && Mathf.Abs(transform.localPosition.y - p.transform.localPosition.y) < 50) {
+			if (Mathf.Abs(transform.localPosition.x - p.transform.localPosition.x) < 50 && Mathf.Abs(transform.localPosition.y - p.transform.localPosition.y) < 50) {
 				if (p.setLastBorne(transform.localPosition)) {
 					sprite.spriteName = "BorneOn";
 				}
