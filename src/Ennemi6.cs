@@ -132,10 +132,10 @@ public class Ennemi6 : BaseEntity
 									
 		}else if(action == ACTION_FOLLOWING_DOWN){
 			
-			// While followMinTime is positive the player escaping the range sends it idle; after
-			// it has run out the chase goes on regardless of range.
+			// While followMinTime is positive the chase goes on even out of range; after it has
+			// run out the player escaping the range sends it idle.
 			if(relX > 200 || relY > 100){
-				if(followMinTime>0){					
+				if(followMinTime<=0){					
 					Idle_Down();				
 				}else{
 					followMinTime -= Time.deltaTime;
@@ -152,7 +152,7 @@ public class Ennemi6 : BaseEntity
 			
 			if(!CheckAndFall(deltaX, deltaY, relX, relY, pompier)){
 				if(relX > 250 || relY > 350){
-					if(followMinTime > 0){
+					if(followMinTime <= 0){
 						Idle_Up();
 					}else{
 						// Losing the ceiling while crawling along it makes it drop.

@@ -170,9 +170,17 @@ public class WaterTests
 		Ennemi6 spider = Play.Find<Ennemi6>();
 		Host.Frames(120);
 		Assert.True(spider.transform.localPosition.y > 100);
+		Play.Hold(20, KeyCode.RightArrow);
+		Play.Hold(20, KeyCode.LeftArrow);
+		Host.Frames(120);
+		Assert.True(spider.transform.localPosition.y > 100);
 		Play.Hold(40, KeyCode.RightArrow);
 		Host.Frames(120);
 		Assert.Equal(1, Dead());
+
+		Level.Floor().R(9, 20, 9, Play.ALL).Start();
+		Host.Frames(80);
+		Assert.True(Play.Find<Ennemi6>().transform.localPosition.x < 350);
 
 		GameManager g = Level.Floor().R(9, 8, 9, Play.ALL).Start();
 		Play.Hold(60, KeyCode.X);
