@@ -278,7 +278,7 @@ LevelLoader {
 		int row = j.ReadInt16();
 		int flags = j.ReadByte();
 		if(!check_Mode(flags)) return;
-		GameObject go = nm(gp(TYPE_RUNNER),col,row, 0);
+		GameObject go = nm(gp(TYPE_RUNNER),col,row, -1);
 		Ennemi2 obj = go.GetComponent<Ennemi2>();
 		obj.setEnnemi( go.transform.localPosition );
 		GameManager.AddEnnemie(obj);

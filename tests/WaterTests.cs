@@ -92,6 +92,7 @@ public class WaterTests
 	{
 		GameManager g = Level.Floor().R(8, 12, 9, Play.ALL).Start();
 		Ennemi2 runner = Play.Find<Ennemi2>();
+		Assert.Equal(-1, runner.transform.localPosition.z);
 		Host.Frames(20);
 		Assert.True(runner.transform.localPosition.x < 450);
 		Play.Hold(60, KeyCode.X);
