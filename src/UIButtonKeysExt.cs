@@ -189,7 +189,7 @@ public class UIButtonKeysExt : UIButtonKeys
 
                         if (!selectOnUp.gameObject.activeSelf && selectOnUpBackup != null)
                         {
-                            UICamera.selectedObject = selectOnUpBackup.gameObject;
+                            UICamera.selectedObject = selectOnUpBackup.gameObject.activeSelf ? selectOnUpBackup.gameObject : gameObject;
                             UICamera.Notify(UICamera.selectedObject, "OnHover", true);
                         }
 

@@ -86,8 +86,11 @@ public class MenuTests
 		Assert.Contains("selected Options", Host.Run("key RightArrow"));
 		Assert.Contains("selected Play", Host.Run("key LeftArrow"));
 		Assert.Contains("selected Options", Host.Run("key Tab"));
+		UIButtonKeysExt options = GameObject.Find("Options").GetComponent<UIButtonKeysExt>();
+		options.selectOnUp = options.selectOnUpBackup = GameObject.Find("Play").GetComponent<UIButtonKeysExt>();
 		GameObject.Find("Play").SetActive(false);
 		Assert.Contains("selected Options", Host.Run("key LeftArrow"));
+		Assert.Contains("selected Options", Host.Run("key UpArrow"));
 
 		Menus();
 		Assert.Null(GameObject.Find("Play").GetComponent<UIButtonKeysExt>());
