@@ -151,12 +151,12 @@ public class Truc : MonoBehaviour
 	}
 
     /// <summary>
-    /// Runs when no dead enemy holds the pet. Horizontal speed is zeroed first, so the pet stops
-    /// unless a branch below sets it.
+    /// Runs when no dead enemy holds the pet. Horizontal speed is zeroed first while it does not
+    /// follow, so it stays put; a following pet keeps its speed unless a branch below sets it.
     /// </summary>
     private void collisionPompier()
     {
-		GetComponent<Rigidbody>().velocity = new Vector3(0.0f, GetComponent<Rigidbody>().velocity.y, GetComponent<Rigidbody>().velocity.z);
+		if (!follow) GetComponent<Rigidbody>().velocity = new Vector3(0.0f, GetComponent<Rigidbody>().velocity.y, GetComponent<Rigidbody>().velocity.z);
 
 		if (follow){
 			// Beyond 500 x or 400 y from the player it teleports beside them, if the player allows

@@ -149,7 +149,7 @@ public class LevelTests
 			Assert.Single(Play.All<Truc>());
 			Play.Hold(40, KeyCode.RightArrow);
 			Host.Frames(10);
-			Assert.InRange(Play.Find<Truc>().transform.localPosition.x - Play.P1.transform.localPosition.x, 40, 81);
+			Assert.InRange(Play.Find<Truc>().transform.localPosition.x - Play.P1.transform.localPosition.x, 20, 54);
 		}
 		finally { VarsManager.Instance.petSkin = 0; }
 	}
